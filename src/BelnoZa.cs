@@ -153,7 +153,7 @@ namespace BelnoZa
             get {
                 if (validationErrors.ContainsKey(columnName))
                 {
-                    return validationErrors[columnName].ToString();
+                    return validationErrors[columnName];
                 }
                 else
                     return null;

@@ -10,8 +10,11 @@ if [ ! -s "$data/PG_VERSION" ]; then
 	install -d -o postgres -m 700 "$data"
 	runuser -u postgres -- "$bin/initdb" -D "$data" -U postgres -A trust >/dev/null
 fi
-runuser -u postgres -- "$bin/pg_ctl" -D "$data" status >/dev/null ||
+# A server killed a moment ago can linger unreaped, so its lock files are cleared when it doesn't answer.
+if ! "$bin/pg_isready" -q -h 127.0.0.1; then
+	rm -f "$data/postmaster.pid" /tmp/.s.PGSQL.5432.lock
 	runuser -u postgres -- "$bin/pg_ctl" -D "$data" -l "$data/log" -o "-c listen_addresses=127.0.0.1 -k /tmp" -w start >/dev/null
+fi
 PGOPTIONS='-c client_min_messages=warning' psql -h 127.0.0.1 -U postgres -d postgres -v ON_ERROR_STOP=1 -q -c 'DROP DATABASE IF EXISTS "LORLEDOR" WITH (FORCE)' \
 	-c 'DROP ROLE IF EXISTS sa' -c 'CREATE ROLE sa LOGIN' -c 'CREATE DATABASE "LORLEDOR" OWNER sa'
 psql -h 127.0.0.1 -U sa -d LORLEDOR -v ON_ERROR_STOP=1 -q -f "$schema"
